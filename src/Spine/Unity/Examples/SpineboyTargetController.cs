@@ -1,0 +1,31 @@
+namespace Spine.Unity.Examples {
+	public class SpineboyTargetController : UnityEngine.MonoBehaviour {
+		public SkeletonAnimation skeletonAnimation;
+		[SpineBone(dataField: "skeletonAnimation")]
+		public string boneName;
+		public UnityEngine.Camera camera;
+
+		Bone bone;
+
+		void OnValidate () {
+			// Fills the reference in the editor when it is left empty.
+			if (skeletonAnimation == null) skeletonAnimation = GetComponent<SkeletonAnimation>();
+		}
+
+		void Start () {
+			// Looked up once. boneName must match a bone, or bone stays null and Update throws.
+			bone = skeletonAnimation.Skeleton.FindBone(boneName);
+		}
+
+		void Update () {
+			UnityEngine.Vector3 mouse = UnityEngine.Input.mousePosition;
+			UnityEngine.Vector3 mousePosition = camera.ScreenToWorldPoint(mouse);
+			UnityEngine.Vector3 valid = skeletonAnimation.transform.InverseTransformPoint(mousePosition);
+			// Mirrors x on a flipped skeleton so the bone follows the cursor, not its mirror
+			// image.
+			if (skeletonAnimation.Skeleton.FlipX) valid.x *= -1f;
+			bone.SetPosition(valid);
+		}
+	}
+
+}
