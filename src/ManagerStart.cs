@@ -1033,13 +1033,13 @@ public class ManagerStart : MonoBehaviour
                 today = 212 + day;
                 break;
             case 9:
-                today = 242 + day;
+                today = 243 + day;
                 break;
             case 10:
                 today = 273 + day;
                 break;
             case 11:
-                today = 303 + day;
+                today = 304 + day;
                 break;
             case 12:
                 today = 334 + day;
