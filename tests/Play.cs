@@ -28,7 +28,6 @@ public abstract class Play : IDisposable
         Scenes.Snap = false;
         Scenes.Register();
         Console.SetOut(Log);
-        host.Out = Log;
     }
 
     public void Dispose()
