@@ -106,7 +106,10 @@ namespace Example
             pl.eff_Blood.SetActive(false);
             jump.onClick.AddListener(() => pl.JumpPlayer());
 
-            Block("Ground", 55, -0.5f, 130, 1);
+            // The ground is laid in tiles where a laser beam ends, since a beam is measured to the block it hits.
+            Block("Ground", 33.75f, -0.5f, 87.5f, 1);
+            Block("Ground_Tile", 78, -0.5f, 1, 1);
+            Block("Ground2", 99.25f, -0.5f, 41.5f, 1);
             Block("Wall_Left", -10.5f, 5, 1, 12);
             Block("Wall_Right", 120.5f, 5, 1, 12);
             Tagged("Spikes", null, 8, 0.3f, 1, 0.6f, "Dead");

@@ -37,13 +37,10 @@ public class PointWin : MonoBehaviour
                 string miniSecond = "MiniSecond" + ManagerMaths.Instance.indexSence.ToString();
 
                 // Luu thoi gian nho hon
-                if (PlayerPrefs.GetInt(miniSecond) >= ManagerCanvas.Instance.clock.minisecond)
+                if (PlayerPrefs.GetInt(second) > ManagerCanvas.Instance.clock.second || (PlayerPrefs.GetInt(second) == ManagerCanvas.Instance.clock.second && PlayerPrefs.GetInt(miniSecond) >= ManagerCanvas.Instance.clock.minisecond))
                 {
                     PlayerPrefs.SetInt(miniSecond, ManagerCanvas.Instance.clock.minisecond);
                     PlayerPrefs.Save();
-                }
-                if (PlayerPrefs.GetInt(second) >= ManagerCanvas.Instance.clock.second)
-                {
                     PlayerPrefs.SetInt(second, ManagerCanvas.Instance.clock.second);
                     PlayerPrefs.Save();
                 }

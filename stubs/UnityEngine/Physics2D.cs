@@ -99,16 +99,17 @@ namespace UnityEngine
                 {
                     if (!mine.Overlaps(other)) continue;
                     Vector2 d = mine.Center - other.Center;
-                    if (step.x != 0)
+                    // Penetration on each axis; a graze of under 0.01 on the other axis (a body
+                    // resting on two floor boxes side by side) does not block.
+                    float pushX = (mine.size.x + other.size.x) / 2 - Mathf.Abs(d.x), pushY = (mine.size.y + other.size.y) / 2 - Mathf.Abs(d.y);
+                    if (step.x != 0 && pushY > 0.01f)
                     {
-                        float push = (mine.size.x + other.size.x) / 2 - Mathf.Abs(d.x);
-                        rb.transform.position += new Vector3(step.x > 0 ? -push : push, 0);
+                        rb.transform.position += new Vector3(step.x > 0 ? -pushX : pushX, 0);
                         rb.velocity = new Vector2(0, rb.velocity.y);
                     }
-                    else if (step.y != 0)
+                    else if (step.y != 0 && pushX > 0.01f)
                     {
-                        float push = (mine.size.y + other.size.y) / 2 - Mathf.Abs(d.y);
-                        rb.transform.position += new Vector3(0, step.y > 0 ? -push : push);
+                        rb.transform.position += new Vector3(0, step.y > 0 ? -pushY : pushY);
                         rb.velocity = new Vector2(rb.velocity.x, 0);
                     }
                 }
