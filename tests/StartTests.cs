@@ -352,9 +352,9 @@ public class StartTests : Play
     }
 
     [Theory]
-    [InlineData(65.5, "1:05")]
-    [InlineData(605.5, "10:05")]
-    [InlineData(9.5, "0:09")]
+    [InlineData(65.95, "1:05")]
+    [InlineData(605.95, "10:05")]
+    [InlineData(9.95, "0:09")]
     [InlineData(-1, "Ready!")]
     public void Chest_shows_time_left_as_m_ss_and_Ready_when_it_runs_out(double secondsLeft, string text)
     {
