@@ -135,10 +135,6 @@ namespace Example
             }
         }
 
-        static readonly Type[] ComponentTypes = typeof(ManagerStart).Assembly.GetTypes()
-            .Where(t => typeof(Component).IsAssignableFrom(t) && !t.IsAbstract && !t.IsGenericType && t != typeof(Transform)).OrderBy(t => t.Name).ToArray();
-        static readonly MethodInfo GetComp = typeof(GameObject).GetMethods().First(m => m.Name == "GetComponent" && m.IsGenericMethod);
-
         void ShowObject(string path)
         {
             var g = Find(path);
@@ -146,10 +142,9 @@ namespace Example
             var tr = g.transform;
             Out.WriteLine($"{Label(g)}: {(g.activeInHierarchy ? "active" : g.activeSelf ? "inactive (a parent is off)" : "inactive")}, position {Val(tr.position)},"
                 + $" angle {Val(tr.eulerAngles.z)}, scale {Val(tr.localScale)}, tag {g.tag}, layer {g.layer}, parent {Val(tr.parent)}, children {Val(Enumerable.Range(0, tr.childCount).Select(tr.GetChild))}");
-            foreach (var t in ComponentTypes)
+            foreach (var c in g.GetComponents<Component>().Where(c => !(c is Transform)))
             {
-                var c = GetComp.MakeGenericMethod(t).Invoke(g, null) as Component;
-                if (c == null || c.GetType() != t) continue;
+                var t = c.GetType();
                 Out.WriteLine("  " + t.Name + (c is Behaviour b && !b.enabled ? " (disabled)" : ""));
                 foreach (var f in t.GetFields(BindingFlags.Public | BindingFlags.Instance))
                     Out.WriteLine($"    {f.Name} = {Val(f.GetValue(c))}");
