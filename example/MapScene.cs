@@ -10,7 +10,7 @@ namespace Example
         /// <summary>
         /// Map1-Map12 share this layout (world units; ground top at y = 0; the player is 1 x 2 and
         /// stands at y = 1; walking speed 6/s; a jump clears about 4 units up and 6 across):
-        ///   ground x -10..120 (tag Block, layer 8), walls at x = -10.5 and 120.5;
+        ///   ground x -10..120 (tag Block, layer 8; a 1-unit tile at x=78 under the Laser), walls at x = -10.5 and 120.5;
         ///   checkpoints CheckPoint1-3 at (0,3), (46,3), (82,3), their spawn points (Point1-3) at (0,1), (46,1), (82,1);
         ///   x=8 Spikes (Dead) and x=16 Spikes_No (Dead_No), 1 x 0.6 on the ground: jump;
         ///   x=24 Saw_Rotate (touch zone 2 x 2, blade Dead_No): jump;

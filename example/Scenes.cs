@@ -140,24 +140,20 @@ namespace Example
         /// <summary>MusicManager and the persistent services object; a copy from an earlier load destroys the new one.</summary>
         static void Services()
         {
-            {
-                var mm = Obj("MusicManager").AddComponent<MusicManager>();
-                mm.trans_Music = Obj("trans_Music", mm).transform;
-                mm.trans_Sound = Obj("trans_Sound", mm).transform;
-                for (int i = 1; i <= 3; i++) mm.foot.Add(Obj("foot" + i, mm.trans_Sound).AddComponent<AudioSource>());
-                Fill(mm);
-                foreach (var f in typeof(MusicManager).GetFields())
-                    if (f.GetValue(mm) is AudioSource a && a.transform.parent == mm.transform)
-                        a.transform.SetParent(f.Name.StartsWith("bg_") ? mm.trans_Music : mm.trans_Sound, false);
-            }
-            {
-                var s = Obj("Services");
-                s.AddComponent<UnityAds>();
-                s.AddComponent<AdmodADS>();
-                s.AddComponent<Clock_Admob>();
-                s.AddComponent<FBAPI>();
-                s.AddComponent<LeaderboardAndroid>();
-            }
+            var mm = Obj("MusicManager").AddComponent<MusicManager>();
+            mm.trans_Music = Obj("trans_Music", mm).transform;
+            mm.trans_Sound = Obj("trans_Sound", mm).transform;
+            for (int i = 1; i <= 3; i++) mm.foot.Add(Obj("foot" + i, mm.trans_Sound).AddComponent<AudioSource>());
+            Fill(mm);
+            foreach (var f in typeof(MusicManager).GetFields())
+                if (f.GetValue(mm) is AudioSource a && a.transform.parent == mm.transform)
+                    a.transform.SetParent(f.Name.StartsWith("bg_") ? mm.trans_Music : mm.trans_Sound, false);
+            var s = Obj("Services");
+            s.AddComponent<UnityAds>();
+            s.AddComponent<AdmodADS>();
+            s.AddComponent<Clock_Admob>();
+            s.AddComponent<FBAPI>();
+            s.AddComponent<LeaderboardAndroid>();
         }
 
         /// <summary>The shop panel's content (ShopCanvas on the panel, Chest under it); returns the chest.</summary>
