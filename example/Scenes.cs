@@ -156,12 +156,13 @@ namespace Example
             s.AddComponent<LeaderboardAndroid>();
         }
 
-        /// <summary>The shop panel's content (ShopCanvas on the panel, Chest under it); returns the chest.</summary>
+        /// <summary>The shop panel's content (ShopCanvas on the panel, Chest under it, its lockIg tapped to start the timer); returns the chest.</summary>
         static GameObject Shop(GameObject panel)
         {
             Fill(panel.AddComponent<ShopCanvas>());
             var chest = Fill(Obj("Chest", panel).AddComponent<Chest>());
             Off(chest, "obj_Unlock_Stamina obj_Arrow obj_Ig_Clock obj_Clock obj_Ex_Stamina btn_WatchVideo6M");
+            chest.lockIg.AddComponent<Button>().onClick.AddListener(chest.ChestClick);
             Btn(panel, "btn_Close_Shop", () => panel.SetActive(false));
             return chest.gameObject;
         }

@@ -187,6 +187,11 @@ public class Chest : MonoBehaviour
             // reductions.
             PlayerPrefs.SetString("TimeChestCurrent", "1800000");
             PlayerPrefs.Save();
+
+            // As in Set_Chest: the countdown runs and further taps are blocked until it ends.
+            isClick = false;
+            obj_Clock.SetActive(true);
+            obj_Ig_Clock.SetActive(true);
         }
     }
 

@@ -12,7 +12,7 @@ public class Clock : MonoBehaviour
 
     private float timeCount;
     /// <summary>
-    /// At most one tick happens per frame and the leftover time is dropped, so below 50 fps the
+    /// At most one tick happens per frame; the leftover time carries over, so below 50 fps the
     /// clock runs slow.
     /// </summary>
     private float timeDelay = 0.02f;
@@ -58,7 +58,7 @@ public class Clock : MonoBehaviour
 
             if (timeCount > timeDelay)
             {
-                timeCount = 0;
+                timeCount -= timeDelay;
                 minisecond += 1;
 
                 Save_Time(false, 0, minisecond);
@@ -72,9 +72,9 @@ public class Clock : MonoBehaviour
                     minisecond = 0;
                     second += 1;
 
-                    // Only the second is written here. The stored minisecond keeps its last saved
-                    // value, 61.
+                    // The stored minisecond goes back to 0 with it, so a reload resumes here.
                     Save_Time(true, second, 0);
+                    Save_Time(false, 0, 0);
 
                     // The backgrounds switch only on exact values, which relies on second rising
                     // by exactly one.

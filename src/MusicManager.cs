@@ -81,14 +81,13 @@ public class MusicManager : MonoBehaviour
             list_Set_Sound.Add(trans_Sound.GetChild(j).GetComponent<AudioSource>());
         }
 
-        // A stored 1 means the player turned music off; an unset key reads as 0, so music starts
-        // on by default.
+        // A stored 1 means music is on: ManagerStart seeds 1 and ManagerCanvas saves 0 for off.
         if (PlayerPrefs.GetInt("Music") == 1)
             Set_Music(false);
         else
             Set_Music(true);
 
-        // Same rule as music: 1 is off, anything else (including unset) is on.
+        // Same rule as music: 1 is on, anything else is off.
         if (PlayerPrefs.GetInt("Sound") == 1)
             Set_Sound(false);
         else

@@ -91,9 +91,7 @@ public class Saw_Control : MonoBehaviour
                 Invoke("Delay", time_Delay);
             }
         }
-
-
-        if (isMove)
+        else if (isMove)
         {
             // Moves only while the player is within 60 units on both axes.
             if (Mathf.Abs(transform.position.x - Player.Instance.transform.position.x) < 60 &&
@@ -192,12 +190,16 @@ public class Saw_Control : MonoBehaviour
     }
 
     /// <summary>
-    /// Pending invokes are cancelled so a re-enabled saw starts moving with no stale timers.
+    /// Pending invokes are cancelled and the boost undone, so a re-enabled saw starts moving with
+    /// no stale timers.
     /// </summary>
     private void OnDisable()
     {
         isMove = true;
         is_Trigger_Player = false;
+        time_Delay = 0.15f;
+        speed = speed_Default;
+        obj_Green.SetActive(false);
         CancelInvoke("Delay_Trigger");
         CancelInvoke("Delay_Trigger_Normal");
         CancelInvoke("Delay");

@@ -35,11 +35,14 @@ public class Saw_Rotate : MonoBehaviour
     }
 
     /// <summary>
-    /// Resets to the slow 0.4 speed and clears timers, so a re-enabled saw starts fresh.
+    /// Resets to the slow 0.4 speed with the green light on and clears timers, so a re-enabled saw
+    /// starts fresh.
     /// </summary>
     private void OnEnable()
     {
         anim.SetFloat("Speed", 0.4f);
+        obj_Green.SetActive(true);
+        obj_Green.transform.parent.GetComponent<Animator>().SetFloat("Speed", 1);
         isFast = false;
         is_Normal = false;
         timeCount = 0;

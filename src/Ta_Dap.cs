@@ -51,9 +51,8 @@ public class Ta_Dap : MonoBehaviour
 
     private void OnTriggerStay2D(Collider2D collision)
     {
-        // Contacts are ignored while rising. After it is back at point1, a new contact presses
-        // again.
-        if (collision.gameObject.CompareTag("Player") && !isMoveUp)
+        // Contacts are ignored until it is back at point1; then a new contact presses again.
+        if (collision.gameObject.CompareTag("Player") && !isMoving)
         {
             isMoving = true;
             isMoveDown = true;

@@ -44,7 +44,7 @@ public class LevelTests : Play
         Assert.Equal("Map6", Scene);
         Assert.Equal(new Vector3(46, 1, 0), Player_T.position);
         Assert.Equal(46, Find("Main Camera").transform.position.x, 1);
-        Assert.Equal("7", Text("text_second"));
+        Assert.Equal("8", Text("text_second")); // 7 resumed, then one second (61 ticks) in the level
         Assert.True(MusicManager.Instance.bg_GamePlay2.isPlaying);
         Assert.False(MusicManager.Instance.bg_GamePlay.isPlaying);
         Assert.False(Active("Point1/obj_Green"));
@@ -153,6 +153,9 @@ public class LevelTests : Play
             Assert.Equal(Clock.minisecond, Pref("MiniSecond_Save3"));
             Assert.Equal(Clock.minisecond.ToString(), Text("text_minisecond"));
         }
+        int ticks = Clock.second * 61 + Clock.minisecond;
+        Do("wait 1");
+        Assert.Equal(ticks + 50, Clock.second * 61 + Clock.minisecond); // one tick each 0.02 s
     }
 
     [Fact]
@@ -276,6 +279,13 @@ public class LevelTests : Play
         Assert.Contains("[sound] laze_DisChot", Log.ToString());
         Assert.True(Player_T.position.x > 78);
         Assert.True(Active("Player"));
+
+        // A short press with the player staying in its zone through the wait keeps pressing.
+        Scenes.Data.notDie = true;
+        Find("Ta_Dap/point1").transform.localPosition = new Vector3(0, 0.5f, 0);
+        Teleport(40);
+        Do("wait 3");
+        Assert.True(Travel("Ta_Dap/Crusher", 1.5f) > 1);
     }
 
     [Fact]
@@ -378,15 +388,16 @@ public class LevelTests : Play
         Enter_Level(1);
         Clock.second = 9;
         Clock.minisecond = 59;
-        Do("wait 0.04");
+        Do("wait 0.02");
         Assert.Equal(60, Clock.minisecond);
         Assert.Equal(9, Clock.second);
         Assert.True(Active("obj_BgSort9"));
-        Do("wait 0.04");
+        Do("wait 0.02");
         Assert.Equal(0, Clock.minisecond);
         Assert.Equal(10, Clock.second);
         Assert.Equal("10", Text("text_second"));
         Assert.Equal(10, Pref("Second_Save1"));
+        Assert.Equal(0, Pref("MiniSecond_Save1"));
         Assert.False(Active("obj_BgSort9"));
         Assert.True(Active("obj_BgSort99"));
     }
@@ -450,6 +461,12 @@ public class LevelTests : Play
             if (at >= 0 && (order.Count == 0 || order[order.Count - 1] != at)) order.Add(at);
         }
         Assert.Equal(new[] { 0, 1, 2, 1, 0, 1 }, order);
+
+        // With the menu flag it moves once a frame at its own speed.
+        var menu = Object.Instantiate(original);
+        menu.name = "Menu_Saw";
+        menu.GetComponent<Saw_Control>().isMenu = true;
+        Assert.Equal(0.5f, Travel("Menu_Saw/Saw", 0.5f), 1);
     }
 
     [Fact]

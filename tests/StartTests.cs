@@ -379,6 +379,12 @@ public class StartTests : Play
         Do("tap btn_Shop", "wait 0.1");
         Assert.Equal(started, Pref("FistChest"));
         Assert.Equal(started == 1, Regex.IsMatch(Text("chestTimer"), @"^\d+:\d\d$"));
+        // Tapping the idle chest starts the countdown; a second tap does not restart it.
+        Do("tap lockIg", "wait 0.1");
+        string opened = PlayerPrefs.GetString("LastChestOpenGift");
+        Assert.Matches(@"^\d+:\d\d$", Text("chestTimer"));
+        Do("tap lockIg", "wait 0.1");
+        Assert.Equal(opened, PlayerPrefs.GetString("LastChestOpenGift"));
     }
 
     [Theory]

@@ -19,9 +19,8 @@ namespace Spine.Unity.Examples {
 		}
 
 		void OnMouseDrag () {
-			// Translate defaults to Space.Self, so the delta is applied along the object's own
-			// axes.
-			transform.Translate(mouseDeltaWorld);
+			// The delta is in world space, so it is applied along the world axes.
+			transform.Translate(mouseDeltaWorld, UnityEngine.Space.World);
 		}
 	}
 
