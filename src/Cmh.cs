@@ -1,7 +1,5 @@
 using UnityEngine;
 using System.IO;
-using UnityEngine.Analytics;
-using UnityEngine.Advertisements;
 
 public class Cmh : MonoBehaviour
 {
@@ -14,7 +12,7 @@ public class Cmh : MonoBehaviour
     {
         // The path is relative to the working directory, and CreateDirectory does nothing if the
         // folder exists.
-        System.IO.Directory.CreateDirectory(folder);
+        Directory.CreateDirectory(folder);
     }
 
     void Update()
