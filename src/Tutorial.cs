@@ -64,7 +64,7 @@ public class Tutorial : MonoBehaviour
 
     public CanvasGroup canvasGroup_N1;
 
-    public UnityEngine.UI.Text text0, text1, text2, text3, text4, text5, text6, text7, text8, text99, text10, text9;
+    public Text text0, text1, text2, text3, text4, text5, text6, text7, text8, text99, text10, text9;
 
     string t0 = "Protect women, elderly and children";
     string t1 = "First thing ...........";
@@ -612,9 +612,9 @@ public class Tutorial : MonoBehaviour
     /// Appends one character every 0.04s, so a 30-character line takes about 1.2s; text is added
     /// to, so the Text should start empty.
     /// </summary>
-    IEnumerator Read_Text(UnityEngine.UI.Text text, string sentence)
+    IEnumerator Read_Text(Text text, string sentence)
     {
-        foreach (char leter in sentence.ToCharArray())
+        foreach (char leter in sentence)
         {
             text.text += leter;
             yield return new WaitForSeconds(0.04f);

@@ -1,9 +1,11 @@
+using UnityEngine;
+
 namespace Spine.Unity.Examples {
-	public class SpineboyTargetController : UnityEngine.MonoBehaviour {
+	public class SpineboyTargetController : MonoBehaviour {
 		public SkeletonAnimation skeletonAnimation;
 		[SpineBone(dataField: "skeletonAnimation")]
 		public string boneName;
-		public UnityEngine.Camera camera;
+		public Camera camera;
 
 		Bone bone;
 
@@ -18,9 +20,9 @@ namespace Spine.Unity.Examples {
 		}
 
 		void Update () {
-			UnityEngine.Vector3 mouse = UnityEngine.Input.mousePosition;
-			UnityEngine.Vector3 mousePosition = camera.ScreenToWorldPoint(mouse);
-			UnityEngine.Vector3 valid = skeletonAnimation.transform.InverseTransformPoint(mousePosition);
+			Vector3 mouse = Input.mousePosition;
+			Vector3 mousePosition = camera.ScreenToWorldPoint(mouse);
+			Vector3 valid = skeletonAnimation.transform.InverseTransformPoint(mousePosition);
 			// Mirrors x on a flipped skeleton so the bone follows the cursor, not its mirror
 			// image.
 			if (skeletonAnimation.Skeleton.FlipX) valid.x *= -1f;

@@ -3,7 +3,7 @@ using UnityEngine;
 
 namespace Spine.Unity.Examples {
 
-	public sealed class TransitionDictionaryExample : UnityEngine.MonoBehaviour {
+	public sealed class TransitionDictionaryExample : MonoBehaviour {
 		[System.Serializable]
 		public struct SerializedEntry {
 			public AnimationReferenceAsset from;
