@@ -120,7 +120,7 @@ public class Chest : MonoBehaviour
         });
 
         // Runs after ChestClick, so the stored current length, which Minus_Chest reduces, wins.
-        msToWait = (float)ulong.Parse(PlayerPrefs.GetString("TimeChestCurrent"));
+        msToWait = ulong.Parse(PlayerPrefs.GetString("TimeChestCurrent"));
     }
 
     public GameObject lockIg;
@@ -171,7 +171,7 @@ public class Chest : MonoBehaviour
         {
             Show_Btn_Video();
 
-            msToWait = (float)ulong.Parse(PlayerPrefs.GetString("TimeChest"));
+            msToWait = ulong.Parse(PlayerPrefs.GetString("TimeChest"));
 
             PlayerPrefs.SetInt("FistChest", 1);
             PlayerPrefs.Save();

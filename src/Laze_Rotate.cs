@@ -14,7 +14,7 @@ public class Laze_Rotate : MonoBehaviour
     {
         // Saved so KhoiPhuc can put the laser back at the angle it started with.
         angel = transform.eulerAngles;
-        ManagerMaths.Instance.list_LazeRotate.Add(this.GetComponent<Laze_Rotate>());
+        ManagerMaths.Instance.list_LazeRotate.Add(this);
     }
     private void Update()
     {

@@ -937,10 +937,6 @@ public class ManagerStart : MonoBehaviour
             second += surplus;
             miniSecond -= surplus * 60;
 
-
-            int min = second / 60;
-            int hour = second / 3600;
-
             // Only the total in whole seconds is written to the text, and obj_Dot is hidden
             // whenever a total is shown.
             Set_Value_Text(text_All_Room, second);
@@ -990,11 +986,7 @@ public class ManagerStart : MonoBehaviour
 
     public int GetDay()
     {
-        int day = 0;
-
-        day = CalculateDay(System.DateTime.Now.Day, System.DateTime.Now.Month, System.DateTime.Now.Year);
-
-        return day;
+        return CalculateDay(System.DateTime.Now.Day, System.DateTime.Now.Month, System.DateTime.Now.Year);
     }
 
     /// <summary>

@@ -16,7 +16,6 @@ public class Player : MonoBehaviour
 
         isDie = false;
 
-        timerUpCount = 0;
         timerUpCount = 0f;
         timeCount_Hold = 0f;
         isDownBtn = false;
