@@ -11,13 +11,13 @@ public class CheckPoint : MonoBehaviour
             // The green marker works as a once-only flag, because it is hidden after the first
             // pass.
             if (!obj_Green.activeInHierarchy) { return; }
-            string showText = "CheckPoint" + ManagerMaths.Instance.indexSence.ToString();
+            string v_Name = "CheckPoint" + ManagerMaths.Instance.indexSence.ToString();
 
             // The checkpoint number is the parent's sibling index plus one. A missing key reads 0
             // and the stored value only rises, e.g. 0 to 3, never 3 to 2.
-            if ((transform.parent.GetSiblingIndex() + 1) >= PlayerPrefs.GetInt(showText))
+            if ((transform.parent.GetSiblingIndex() + 1) >= PlayerPrefs.GetInt(v_Name))
             {
-                PlayerPrefs.SetInt(showText, (transform.parent.GetSiblingIndex() + 1));
+                PlayerPrefs.SetInt(v_Name, (transform.parent.GetSiblingIndex() + 1));
                 PlayerPrefs.Save();
             }
 

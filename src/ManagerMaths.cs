@@ -126,11 +126,11 @@ public class ManagerMaths : MonoBehaviour
     {
         if (list_Shot_Saw.Count < 18)
         {
-            GameObject v_NewLaze = Instantiate(obj_Shot_Saw, trans_Shot_Saw);
-            list_Shot_Saw.Add(v_NewLaze);
-            v_NewLaze.transform.position = point.position;
-            v_NewLaze.transform.rotation = point.rotation;
-            v_NewLaze.SetActive(true);
+            GameObject v_NewSaw = Instantiate(obj_Shot_Saw, trans_Shot_Saw);
+            list_Shot_Saw.Add(v_NewSaw);
+            v_NewSaw.transform.position = point.position;
+            v_NewSaw.transform.rotation = point.rotation;
+            v_NewSaw.SetActive(true);
         }
         else
         {

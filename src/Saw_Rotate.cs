@@ -6,8 +6,8 @@ public class Saw_Rotate : MonoBehaviour
     public Animator anim;
     bool isFast; // La cua Speed
 
-    float timeDelay = 1.5f;          // Speed Baformation
-    float timeDelay_Fast = 3f;            // Time Speed Bandformation
+    float timeDelay = 1.5f;          // Time Speed Normal
+    float timeDelay_Fast = 3f;            // Time Speed Fast
     public GameObject obj_Green;
 
     float timeCount;
